@@ -90,12 +90,12 @@ namespace Talnonex.AccuMarkUtils
         {
             string storageDevice;
             if (convertDirection == ConvertDirection.Import)
-                if (plotParameter == PlotParameter.PiecePlotParameters)
+                if (plotParameter == PlotParameter.Piece)
                     storageDevice = DataInterface.GetDefaultPiecePlotParam(DCURegistryItems.DCUImportStorage, validatedTextBox.Text);
                 else
                     storageDevice = DataInterface.GetDefaultMarkerPlotParam(DCURegistryItems.DCUImportStorage, validatedTextBox.Text);
             else
-                if (plotParameter == PlotParameter.PiecePlotParameters)
+                if (plotParameter == PlotParameter.Piece)
                     storageDevice = DataInterface.GetDefaultPiecePlotParam(DCURegistryItems.DCUExportStorage, validatedTextBox.Text);
                 else
                     storageDevice = DataInterface.GetDefaultMarkerPlotParam(DCURegistryItems.DCUExportStorage, validatedTextBox.Text);

@@ -54,6 +54,14 @@ namespace Talnonex.ConversionUtility.DataTypes
         Marker = 1
     }
 
+    /// <summary>
+    /// Item types that mark rows rather than items; their values are not in ItemTypes.
+    /// </summary>
+    public enum Constants
+    {
+        DATA_EMPTY = -1
+    }
+
     public enum DrillHoleLayers
     {
         Discontinued,
