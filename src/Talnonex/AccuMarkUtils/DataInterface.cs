@@ -254,9 +254,7 @@ namespace Talnonex.AccuMarkUtils
                 for (int i = 0; i < drillHoleData.internalLayersItemCount; i++)
                 {
                     m_internalLayers[i] = (_NET_InternalLayer)Marshal.PtrToStructure(ptrTmp, typeof(_NET_InternalLayer));
-                    // The pointer is cast to int, so this arithmetic holds only while addresses
-                    // fit in 32 bits.
-                    ptrTmp = (IntPtr)((int)ptrTmp + Marshal.SizeOf(internalLayers[i]));
+                    ptrTmp = (IntPtr)((long)ptrTmp + Marshal.SizeOf(internalLayers[i]));
                 }
 
 	        }
@@ -291,6 +289,7 @@ namespace Talnonex.AccuMarkUtils
                     IntPtr dialogResPtr = DCU_Open(iTitle, iDataTypes, iDevice, iStorage, iDosPath, iName, iMultiselect, iSaveAs, iHandle);
                     result = (AMDialogResult)Marshal.PtrToStructure(dialogResPtr, typeof(AMDialogResult));
 
+                    dialogResult.result = result.result;
                     dialogResult.count = result.count;
                     dialogResult.dataType = result.dataType;
                     dialogResult.device = result.device;
@@ -316,7 +315,7 @@ namespace Talnonex.AccuMarkUtils
 
                         // Incrament array pointer
                         //
-                        Ptr = (IntPtr)((int)Ptr + Marshal.SizeOf(tempSelObjects[i]));
+                        Ptr = (IntPtr)((long)Ptr + Marshal.SizeOf(tempSelObjects[i]));
                     }
 
                     // Reset only on the success path; if an exception is thrown after the flag is
@@ -533,7 +532,7 @@ namespace Talnonex.AccuMarkUtils
 
                     // incrament the pointer
                     //
-                    p = (IntPtr)((int)p + Marshal.SizeOf(typeof(IntPtr)));
+                    p = (IntPtr)((long)p + Marshal.SizeOf(typeof(IntPtr)));
 
                 }
             }
@@ -579,7 +578,7 @@ namespace Talnonex.AccuMarkUtils
 
                     // incrament the pointer
                     //
-                    ptr = (IntPtr)((int)ptr + Marshal.SizeOf(typeof(IntPtr)));
+                    ptr = (IntPtr)((long)ptr + Marshal.SizeOf(typeof(IntPtr)));
 
                 }
             }
