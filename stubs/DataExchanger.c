@@ -26,6 +26,8 @@ typedef struct
     int internalLayersItemCount;
 } NET_DrillHoleGridData;
 
+static char lastNotchTable[256];
+
 static NET_SA *area_items(const char *dev, const char *SA, int type)
 {
     char *folder = area_folder(dev, SA);
@@ -118,4 +120,55 @@ NET_DrillHoleGridData *GetDrillHoleGridData(void)
             *colon = '\0';
     }
     return data;
+}
+
+static int int_setting(const char *name)
+{
+    char *value = store_setting(name);
+    int number = value ? atoi(value) : 0;
+    free(value);
+    return number;
+}
+
+int GetUOM(void)
+{
+    return int_setting("UOM");
+}
+
+int GetMaxCircularAngle(void)
+{
+    return int_setting("MaxCircularAngle");
+}
+
+int GetMinCircularAngle(void)
+{
+    return int_setting("MinCircularAngle");
+}
+
+int GetInsertNonSmoothAngle(void)
+{
+    return int_setting("InsertNonSmoothAngle");
+}
+
+double GetBezierChordHeight(void)
+{
+    char *value = store_setting("BezierChordHeight");
+    double height = value ? strtod(value, NULL) : 0;
+    free(value);
+    return height;
+}
+
+/* The notch editors show no window: they write the table they would open. */
+void OpenNotchEditor(const char *notchTable)
+{
+    snprintf(lastNotchTable, sizeof lastNotchTable, "%s", notchTable);
+    printf("Notch editor: %s\n", notchTable);
+    fflush(stdout);
+}
+
+/* Opens the table that the notch editor had last. */
+void OpenSelectedNotchEditor(void)
+{
+    printf("Notch editor: %s\n", lastNotchTable);
+    fflush(stdout);
 }

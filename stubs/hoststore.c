@@ -81,7 +81,7 @@ int file_exists(const char *path)
     return path && stat(path, &st) == 0 && S_ISREG(st.st_mode);
 }
 
-static int is_folder(const char *path)
+int folder_exists(const char *path)
 {
     struct stat st;
     return stat(path, &st) == 0 && S_ISDIR(st.st_mode);
@@ -141,7 +141,7 @@ NET_SA *list_folders(const char *folder)
     for (i = 0; i < count; i++)
     {
         char *path = join_path(folder, entries[i]->d_name);
-        if (entries[i]->d_name[0] != '.' && is_folder(path))
+        if (entries[i]->d_name[0] != '.' && folder_exists(path))
             add_name(sa, entries[i]->d_name);
         free(path);
         free(entries[i]);

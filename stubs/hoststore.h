@@ -24,6 +24,7 @@ char *area_folder(const char *device, const char *area);
 char *storage_folder(const char *storage);
 char *item_file(const char *folder, const char *name, int type);
 int file_exists(const char *path);
+int folder_exists(const char *path);
 int for_each_item(const char *folder, item_fn fn, void *ctx);
 NET_SA *list_folders(const char *folder);
 NET_SA *list_items(const char *folder, int type);

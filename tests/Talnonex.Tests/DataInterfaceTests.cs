@@ -74,6 +74,16 @@ namespace Talnonex.Tests
         }
 
         [Fact]
+        public void HostSettings()
+        {
+            Assert.Equal(1, DataInterface.GetUOM());
+            Assert.Equal(170, DataInterface.GetMaxCircularAngle());
+            Assert.Equal(10, DataInterface.GetMinCircularAngle());
+            Assert.Equal(150, DataInterface.GetInsertNonSmoothAngle());
+            Assert.Equal(0.05, DataInterface.GetBezierChordHeight());
+        }
+
+        [Fact]
         public void FileOpenDialog()
         {
             AccumarkDialogResult one = DataInterface.AMFileOpenDialog("Open", (uint)FileOpenDialogFlags.SHOW_MODEL, "C:", "DATA", "", "SHIRT", false, false, IntPtr.Zero);
