@@ -279,9 +279,14 @@ namespace Talnonex.ConversionUtility.DataTypes
             {
                 rowField["expanded"] = expandedField = value;
 
-                // Toggle reads the field just set, so setting true collapses and setting false
-                // expands.
-                Toggle();
+                if (value)
+                {
+                    Expand();
+                }
+                else
+                {
+                    Collapse();
+                }
             }
         }
 
@@ -306,17 +311,16 @@ namespace Talnonex.ConversionUtility.DataTypes
         }
         
         /// <summary>
-        /// Children are loaded before this row's own order is stored, so descendants take lower
-        /// order numbers than their parent.
+        /// The order is taken before the children are loaded, so descendants take higher order
+        /// numbers than their parent.
         /// </summary>
         private DataNode(DataRow dr, int order, int level)
         {
             showPlusField = false;
             expandedField = Convert.ToBoolean(dr["Expanded"]);
             visibleField = Convert.ToBoolean(dr["visible"]);
-            // level + 1 is passed here and loadChildren adds another 1, so each generation's Level
-            // rises by 2.
-            Children = loadChildren(dr.Table, Convert.ToString(dr["ID"]), level + 1);
+            // loadChildren adds 1, so each child stands one level below this row.
+            Children = loadChildren(dr.Table, Convert.ToString(dr["ID"]), level);
             rowField = dr;
             dr["node"] = this;
             orderField = order;
