@@ -11,7 +11,8 @@ namespace Talnonex.Tests
 {
     /// <summary>
     /// What the host's installation leaves for a test: the RegistryKit values, the DataScan device
-    /// keys and an installation folder; all of it is removed again on Dispose.
+    /// keys and an installation folder; it starts from no Talnonex registry key, and all of it
+    /// is removed again on Dispose.
     /// </summary>
     public sealed class HostInstallation : IDisposable
     {
@@ -19,6 +20,7 @@ namespace Talnonex.Tests
 
         public HostInstallation()
         {
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Talnonex", false);
             Directory.CreateDirectory(Path.Combine(Folder, "userroot", "system", "state"));
             SetValue("InstallationDrive", Folder + Path.DirectorySeparatorChar);
             ForgetDevices();
