@@ -127,5 +127,28 @@ namespace Talnonex.Tests
                 Assert.Equal(string.Empty, errors.GetError(box));
             }
         }
+
+        [Fact]
+        public void AnnotationAndPlotParameterInputOnTheExportStorage()
+        {
+            using (var host = new HostInstallation())
+            {
+                host.SetValue("DCUExportStorage", "C:DATA");
+                var box = new TextBox();
+                var errors = new ErrorProvider();
+
+                box.Text = "MY-ANNOT";
+                Assert.True(FormValidator.ValidateAnnotationInput(box, "MY-ANNOT", errors, new CancelEventArgs(), true, ConvertDirection.Export, false));
+                var e = new CancelEventArgs();
+                Assert.False(FormValidator.ValidateAnnotationInput(box, "ANNOT", errors, e, false, ConvertDirection.Export, false));
+                Assert.Equal("This annotation table does not exist in the storage area.", errors.GetError(box));
+                Assert.False(e.Cancel);
+
+                box.Text = "P-PIECE-PLOT";
+                Assert.True(FormValidator.ValidatePlotParameterInput(box, errors, new CancelEventArgs(), true, ConvertDirection.Export, PlotParameter.Piece));
+                Assert.False(FormValidator.ValidatePlotParameterInput(box, errors, new CancelEventArgs(), true, ConvertDirection.Export, PlotParameter.Marker));
+                Assert.Equal("This plot parameter table does not exist in the storage area.", errors.GetError(box));
+            }
+        }
     }
 }
