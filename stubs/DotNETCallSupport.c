@@ -58,7 +58,14 @@ struct selection
 {
     AMDialogResult *result;
     const char *name;
+    unsigned int shown;
 };
+
+/* The SHOW_ flag bit of a data type: types 1 to 9 are bits 0 to 8, types 11 to 25 bits 9 to 23. */
+static int type_bit(int type)
+{
+    return type < 10 ? type - 1 : type - 2;
+}
 
 static void select_item(const char *name, int type, const char *path, void *ctx)
 {
@@ -66,6 +73,8 @@ static void select_item(const char *name, int type, const char *path, void *ctx)
     AMDialogResult *result = selection->result;
     (void)path;
 
+    if (selection->shown && (type == 10 || type < 1 || type > 25 || !(selection->shown >> type_bit(type) & 1)))
+        return;
     /* A named selection takes the first item of that name only. */
     if (selection->name && (result->count > 0 || strcmp(name, selection->name) != 0))
         return;
@@ -77,7 +86,9 @@ static void select_item(const char *name, int type, const char *path, void *ctx)
 
 /*
  * Selects in iDevice/iStorage the item iName when it exists or, with an empty iName and
- * iMultiselect, every item there.
+ * iMultiselect, every item there, of the types whose SHOW_ flags iDataTypes sets (every type
+ * when it sets none). A save (iSaveAs) selects iName whether it exists or not, typed by the
+ * lowest SHOW_ flag set.
  */
 AMDialogResult *DCU_Open(const char *iTitle, unsigned int iDataTypes, const char *iDevice, const char *iStorage,
     const char *iDosPath, const char *iName, int iMultiselect, int iSaveAs, void *iHandle)
@@ -85,11 +96,22 @@ AMDialogResult *DCU_Open(const char *iTitle, unsigned int iDataTypes, const char
     AMDialogResult *result = calloc(1, sizeof(AMDialogResult));
     char *folder = area_folder(iDevice, iStorage);
     struct selection selection;
-    (void)iTitle; (void)iDataTypes; (void)iDosPath; (void)iSaveAs; (void)iHandle;
+    int type;
+    (void)iTitle; (void)iDosPath; (void)iHandle;
 
     selection.result = result;
     selection.name = (iName && *iName) ? iName : NULL;
-    if (selection.name || iMultiselect)
+    selection.shown = iDataTypes & 0xFFFFFF;
+    if (iSaveAs && selection.name)
+    {
+        for (type = 1; type <= 25 && selection.shown; type++)
+            if (type != 10 && selection.shown >> type_bit(type) & 1)
+                break;
+        result->dataType = selection.shown ? type : 0;
+        result->objects = calloc(1, sizeof(SelectedObject));
+        result->objects[result->count++].name = strdup(selection.name);
+    }
+    else if (selection.name || iMultiselect)
         for_each_item(folder, select_item, &selection);
 
     result->result = result->count > 0;
