@@ -61,10 +61,10 @@ struct selection
     unsigned int shown;
 };
 
-/* The SHOW_ flag bit of a data type: types 1 to 9 are bits 0 to 8, types 11 to 25 bits 9 to 23. */
-static int type_bit(int type)
+/* Whether the SHOW_ flags name the data type: types 1 to 9 are bits 0 to 8, types 11 to 25 bits 9 to 23. */
+static int shows(unsigned int flags, int type)
 {
-    return type < 10 ? type - 1 : type - 2;
+    return type >= 1 && type <= 25 && type != 10 && (flags >> (type < 10 ? type - 1 : type - 2) & 1);
 }
 
 static void select_item(const char *name, int type, const char *path, void *ctx)
@@ -73,7 +73,7 @@ static void select_item(const char *name, int type, const char *path, void *ctx)
     AMDialogResult *result = selection->result;
     (void)path;
 
-    if (selection->shown && (type == 10 || type < 1 || type > 25 || !(selection->shown >> type_bit(type) & 1)))
+    if (selection->shown && !shows(selection->shown, type))
         return;
     /* A named selection takes the first item of that name only. */
     if (selection->name && (result->count > 0 || strcmp(name, selection->name) != 0))
@@ -104,10 +104,9 @@ AMDialogResult *DCU_Open(const char *iTitle, unsigned int iDataTypes, const char
     selection.shown = iDataTypes & 0xFFFFFF;
     if (iSaveAs && selection.name)
     {
-        for (type = 1; type <= 25 && selection.shown; type++)
-            if (type != 10 && selection.shown >> type_bit(type) & 1)
-                break;
-        result->dataType = selection.shown ? type : 0;
+        for (type = 1; type <= 25 && !shows(selection.shown, type); type++)
+            ;
+        result->dataType = type <= 25 ? type : 0;
         result->objects = calloc(1, sizeof(SelectedObject));
         result->objects[result->count++].name = strdup(selection.name);
     }
