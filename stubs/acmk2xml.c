@@ -94,11 +94,10 @@ int EnumerateItemsOfType(int dataType, const char *drive, const char *area, cons
     return enumerate(&dataType, 1, 1, drive, area, xmlFileName);
 }
 
-/* The library passes one type by value. */
-int EnumerateItemsOfTypes(int dataTypes, int numberOfTypes, const char *drive, const char *area, const char *xmlFileName, const char *xmlSchema)
+int EnumerateItemsOfTypes(const int *dataTypes, int numberOfTypes, const char *drive, const char *area, const char *xmlFileName, const char *xmlSchema)
 {
-    (void)numberOfTypes; (void)xmlSchema;
-    return enumerate(&dataTypes, 1, 1, drive, area, xmlFileName);
+    (void)xmlSchema;
+    return enumerate(dataTypes, numberOfTypes, 1, drive, area, xmlFileName);
 }
 
 int EnumerateItemsNotOfTypes(const int *dataTypes, int numberOfTypes, const char *drive, const char *area, const char *xmlFileName, const char *xmlSchema)

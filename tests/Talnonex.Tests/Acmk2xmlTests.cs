@@ -40,8 +40,9 @@ namespace Talnonex.Tests
             Assert.Equal(0, acmk2xml.EnumerateItemsOfType((int)acmk2xml.AccuMarkDataType.Model, "C:", "DATA", xmlFile, ""));
             Assert.Equal(new[] { "SHIRT.12" }, ReadItems());
 
-            Assert.Equal(0, acmk2xml.EnumerateItemsOfTypes((int)acmk2xml.AccuMarkDataType.GradeRuleTable, 1, "C:", "DATA", xmlFile, ""));
-            Assert.Equal(new[] { "A1-LADIES.23", "MENS.23" }, ReadItems());
+            int[] listed = { (int)acmk2xml.AccuMarkDataType.GradeRuleTable, (int)acmk2xml.AccuMarkDataType.Model };
+            Assert.Equal(0, acmk2xml.EnumerateItemsOfTypes(listed, 2, "C:", "DATA", xmlFile, ""));
+            Assert.Equal(new[] { "A1-LADIES.23", "MENS.23", "SHIRT.12" }, ReadItems().OrderBy(i => i));
 
             int leftOut = (int)acmk2xml.AccuMarkDataType.GradeRuleTable;
             Assert.Equal(0, acmk2xml.EnumerateItemsNotOfTypes(ref leftOut, 1, "C:", "DATA", xmlFile, ""));

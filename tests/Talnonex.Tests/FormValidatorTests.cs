@@ -31,9 +31,12 @@ namespace Talnonex.Tests
             Assert.False(FormValidator.ValidateFormIntegerNumberInput(box, 1, 10, errors, new CancelEventArgs(), false));
             Assert.Equal("Enter a number from 1 to 10.", errors.GetError(box));
 
-            box.Text = "40000";
+            box.Text = "3000000000";
             Assert.False(FormValidator.ValidateFormIntegerNumberInput(box, 1, 50000, errors, new CancelEventArgs(), false));
             Assert.Equal("Enter a number from 1 to 50000.", errors.GetError(box));
+
+            box.Text = "40000";
+            Assert.True(FormValidator.ValidateFormIntegerNumberInput(box, 1, 50000, errors, new CancelEventArgs(), false));
 
             box.Text = "7";
             Assert.True(FormValidator.ValidateFormIntegerNumberInput(box, 1, 10, errors, new CancelEventArgs(), false));

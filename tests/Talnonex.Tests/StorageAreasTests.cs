@@ -30,8 +30,11 @@ namespace Talnonex.Tests
                 host.WriteStateFile("3.lst", "proda\nprodb\n");
 
                 Assert.Equal(new[] { "c:", "0:3" }, StorageAreas.AllDevices.Cast<string>());
+                new StorageAreas();
+                Assert.Equal(new[] { "c:", "0:3" }, StorageAreas.AllDevices.Cast<string>());
                 Assert.Equal(new[] { "DATA", "SHIRTS" }, StorageAreas.GetAreasForDevice("c:").Cast<string>().OrderBy(a => a));
                 Assert.Equal(new[] { "PRODA", "PRODB" }, StorageAreas.GetAreasForDevice("0:3").Cast<string>());
+                Assert.Equal(new[] { "PRODA", "PRODB" }, StorageAreas.GetAreasForDevice(@"0:3|SQL:|O:\").Cast<string>());
             }
         }
     }

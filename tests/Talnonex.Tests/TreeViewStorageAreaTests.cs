@@ -37,5 +37,22 @@ namespace Talnonex.Tests
                 Assert.Equal(" False", reports.Last());
             }
         }
+
+        [Fact]
+        public void TakesAnyDriveLetterAsADevice()
+        {
+            using (var host = new HostInstallation())
+            {
+                host.AddDiskArea("g:", "cuts");
+                var tree = new TreeViewStorageArea();
+                tree.CreateControl();
+                tree.InitFolderTreeView();
+
+                tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                Assert.Equal("g:cuts", tree.SelectedPath);
+                tree.SelectedNode = tree.Nodes[0];
+                Assert.Equal(string.Empty, tree.SelectedPath);
+            }
+        }
     }
 }

@@ -305,12 +305,12 @@ namespace Talnonex.AccuMarkUtils
                 dirPath = Path.GetDirectoryName(str);
             else
                 dirPath = Path.GetDirectoryName(str + Path.DirectorySeparatorChar);
-            // GetDirectoryName returns null for a root such as "C:\\". The result is then cut to
-            // the first two characters, as in "C:".
+            // GetDirectoryName returns null for a root such as "C:\\" or "\\\\server\\share". The
+            // root's trailing separator is then cut, as in "C:".
             if (Path.GetDirectoryName(str) == null)
             {
                 dirPath = Path.GetPathRoot(str);
-                dirPath = dirPath.Substring(0, 2);
+                dirPath = dirPath.TrimEnd(Path.DirectorySeparatorChar);
             }
             return dirPath;
         }

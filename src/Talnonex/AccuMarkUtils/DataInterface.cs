@@ -318,8 +318,7 @@ namespace Talnonex.AccuMarkUtils
                         Ptr = (IntPtr)((long)Ptr + Marshal.SizeOf(tempSelObjects[i]));
                     }
 
-                    // Reset only on the success path; if an exception is thrown after the flag is
-                    // set, it stays true and later calls return empty results.
+                    // Reset here, and in the catch below when the dialog's result can't be read.
                     FileOpenDlgOpened = false;
                     return dialogResult;
                 }
@@ -331,6 +330,7 @@ namespace Talnonex.AccuMarkUtils
             }
             catch (Exception ex)
             {
+                FileOpenDlgOpened = false;
                 MessageBox.Show(Resources.AMOpenDlgError);
                 Console.Out.WriteLine(ex.ToString());
                 return  new AccumarkDialogResult();

@@ -115,9 +115,8 @@ namespace Talnonex.AccuMarkUtils
         }
 
         /// <summary>
-        /// The text is parsed as Int16, so input outside -32768..32767 throws OverflowException and
-        /// gets the range message, even when min and max allow a wider range. For example, "40000"
-        /// with max 50000 is rejected.
+        /// The text is parsed as Int32; input beyond its range throws OverflowException and gets the
+        /// range message.
         /// </summary>
         public static bool ValidateFormIntegerNumberInput(TextBox validatedTextBox, int min, int max, ErrorProvider errorProvider, CancelEventArgs e, bool EmptyValueEnabled)
         {
@@ -129,7 +128,7 @@ namespace Talnonex.AccuMarkUtils
             }
             try
             {
-                int val = Int16.Parse(validatedTextBox.Text);
+                int val = Int32.Parse(validatedTextBox.Text);
                 if (val >= min && val <= max)
                 {
                     errorProvider.SetError(validatedTextBox, String.Empty);

@@ -20,12 +20,12 @@ namespace Talnonex.AccuMarkUtils
 
         /// <summary>
         /// Static, yet the constructor below resets it, so creating an instance throws away any
-        /// cached device list.
+        /// cached device list and the next read of AllDevices builds it again.
         /// </summary>
         private static System.Collections.Specialized.StringCollection m_allDevices;
         public StorageAreas()
         {
-            m_allDevices = new System.Collections.Specialized.StringCollection();
+            m_allDevices = null;
         }
         
         public static System.Collections.Specialized.StringCollection AllDevices
@@ -103,10 +103,9 @@ namespace Talnonex.AccuMarkUtils
             //deviceServer get's passed in as "0:3|SQL:|O:\"
             //we just need the "~0:3|SQL:|O:\userroot\system\state\3.lst"
 
-                string[] split = deviceServer.Split(":".ToCharArray(), 2);
-                // Splits only at the first colon, so for "0:3|SQL:|O:\" this is "3|SQL:|O:\", and
-                // the whole remainder goes into the file name. An input with no colon throws
-                // IndexOutOfRangeException here.
+                string[] split = deviceServer.Split(":|".ToCharArray(), 3);
+                // The number between the first colon and the first "|", so for "0:3|SQL:|O:\" and
+                // for "0:3" this is "3". An input with no colon throws IndexOutOfRangeException here.
                 string deviceServerNumber = split[1];
                 string configFile = Talnonex.RegistryKit.AMRegistryKit.GetInstallationDrive() + PathToConfigDisk + deviceServerNumber + ".lst";
 
@@ -170,6 +169,7 @@ namespace Talnonex.AccuMarkUtils
                         m_allDevices.Add(deviceMatch.Groups[0].Value);
                     }
                 }
+                baseKey.Close();
             }
             return devices;
         }
@@ -199,6 +199,7 @@ namespace Talnonex.AccuMarkUtils
                     //the Appropriate Dialogs will add the layers to the String if needed
                     storageAreasSA.Add(str);
                 }
+                baseKey.Close();
             }
             return storageAreasSA;
         }

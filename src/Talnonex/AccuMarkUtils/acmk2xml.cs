@@ -59,11 +59,11 @@ namespace Talnonex.AccuMarkUtils
             string xmlFileName, string xmlSchema);
 
         /// <summary>
-        /// dataTypes is declared as a single int passed by value, while numberOfTypes gives a
-        /// count. The [In, Out] attribute has no effect on a value type passed this way.
+        /// dataTypes is passed as a pointer to its first element, and numberOfTypes gives its
+        /// count.
         /// </summary>
         [DllImport("acmk2xml.dll")]
-        public static extern int EnumerateItemsOfTypes([In, Out] int dataTypes, int numberOfTypes,
+        public static extern int EnumerateItemsOfTypes([In, Out] int[] dataTypes, int numberOfTypes,
             string drive, string area, string xmlFileName, string xmlSchema);
 
         /// <summary>

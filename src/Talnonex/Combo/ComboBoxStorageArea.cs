@@ -81,6 +81,8 @@ namespace Talnonex.Combo
             }
             if (e.Index == -1)
             {
+                graphics.Dispose();
+                source.Dispose();
                 return;
             }
             else
@@ -91,12 +93,14 @@ namespace Talnonex.Combo
                 string imageName = ((StorageAreaInfo)availableDrives[e.Index]).Icon;
 
                 // erase background
-                graphics.FillRectangle(new SolidBrush(e.BackColor), new Rectangle(0, 0, source.Width, source.Height));
+                using (SolidBrush backBrush = new SolidBrush(e.BackColor))
+                    graphics.FillRectangle(backBrush, new Rectangle(0, 0, source.Width, source.Height));
 
                
                 
-                graphics.DrawString(comboItem,
-                                e.Font, new SolidBrush(e.ForeColor), new Point(28 + spaceLeft, (source.Height - e.Font.Height) / 2));
+                using (SolidBrush foreBrush = new SolidBrush(e.ForeColor))
+                    graphics.DrawString(comboItem,
+                                e.Font, foreBrush, new Point(28 + spaceLeft, (source.Height - e.Font.Height) / 2));
 
                 // Draw the appropriate image based on the file type
 
@@ -108,6 +112,8 @@ namespace Talnonex.Combo
                                                          new Rectangle(new Point(6 + spaceLeft, 0),
                                                          new Size(16, 16)));
                 e.Graphics.DrawImage(source, e.Bounds.X, e.Bounds.Y);
+                graphics.Dispose();
+                source.Dispose();
                 
             }
         }

@@ -132,8 +132,8 @@ namespace Talnonex.Tree
             int diskSelectIndex = -1;
             int areaSelectIndex = -1;
             // diskItem keeps counting through both the disk loop and the SQL loop, so it always
-            // matches the index of the node in Nodes. It moves forward only when a device is added
-            // without an exception.
+            // matches the index of the node in Nodes. After an exception it is set to the count
+            // of Nodes, whether or not the device's node was added.
             int diskItem = 0;
             int areaItem = 0;
             bool selectDisk = false;
@@ -152,9 +152,6 @@ namespace Talnonex.Tree
                             diskSelectIndex = diskItem;
                             selectDisk = true;
                         }
-                        // If a later step throws, the device node stays in Nodes but diskItem is
-                        // not incremented. After that, diskSelectIndex can point to the wrong
-                        // top-level node.
                         tnDisk = new TreeNode(item);
                         Nodes.Add(tnDisk);
                         // Get all of the storage areas.
@@ -178,6 +175,7 @@ namespace Talnonex.Tree
                     catch (Exception exc)
                     {
                         Console.WriteLine(exc.Message);
+                        diskItem = Nodes.Count;
                     }
                 }
             }
@@ -220,6 +218,7 @@ namespace Talnonex.Tree
                     catch (Exception exc)
                     {
                         Console.WriteLine(exc.Message);
+                        diskItem = Nodes.Count;
                     }
                 }
             }
@@ -245,9 +244,9 @@ namespace Talnonex.Tree
         /// <param name="e">Parameters containing the event.</param>
         private void TreeViewStorageArea_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            // Any hex digit followed by a colon counts as a device node. This means an area name
-            // such as "a:" would also be treated as a device.
-            Regex regExp = new Regex("[0-9a-fA-F]:");
+            // Any letter or digit followed by a colon counts as a device node. This means an area
+            // name such as "a:" would also be treated as a device.
+            Regex regExp = new Regex("[0-9a-zA-Z]:");
             MatchCollection mc = regExp.Matches(e.Node.Text);
 
             // Check to make sure that the tree node does not
