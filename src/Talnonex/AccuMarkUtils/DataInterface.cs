@@ -174,12 +174,8 @@ namespace Talnonex.AccuMarkUtils
         /// </summary>
         public static string NormalizeAMItemName(string InputBuffer)
         {
-            IntPtr returnString;
-            returnString = CPP_NormalizeAMItemName(InputBuffer);
-
-            string result = Marshal.PtrToStringAnsi(returnString);
-
-            return result;
+            IntPtr returnString = CPP_NormalizeAMItemName(InputBuffer);
+            return Marshal.PtrToStringAnsi(returnString);
         }
 
         /// <summary>
@@ -188,12 +184,10 @@ namespace Talnonex.AccuMarkUtils
         /// </summary>
         public static string[] GetNotches(string dev, string SA)
         {
-            IntPtr notches = IntPtr.Zero;
-            string[] notchesList = null;            
+            string[] notchesList = null;
             try
             {
-                notches = GetNotchTables(dev, SA);
-                notchesList = ExtractArray(notches);
+                notchesList = ExtractArray(GetNotchTables(dev, SA));
             }
             catch (Exception ex)
             {
@@ -205,12 +199,10 @@ namespace Talnonex.AccuMarkUtils
 
         public static string[] GetRules(string dev, string SA)
         {
-            IntPtr rules = IntPtr.Zero;
             string[] rulesList = null;
             try
             {
-                rules = GetRulesTables(dev, SA);
-                rulesList = ExtractArray(rules);
+                rulesList = ExtractArray(GetRulesTables(dev, SA));
             }
             catch (Exception ex)
             {
@@ -229,21 +221,16 @@ namespace Talnonex.AccuMarkUtils
         public static void SetDrillHolesValues()
         {
             
-            Talnonex.AccuMarkUtils.DataInterface._NET_DrillHoleGridData drillHoleData;
-            IntPtr ptr = IntPtr.Zero;
+            _NET_DrillHoleGridData drillHoleData;
 
             try
 	        {
-                ptr = GetDrillHoleGridData();
-                drillHoleData = (Talnonex.AccuMarkUtils.DataInterface._NET_DrillHoleGridData)Marshal.PtrToStructure(ptr, typeof(Talnonex.AccuMarkUtils.DataInterface._NET_DrillHoleGridData));
+                drillHoleData = (_NET_DrillHoleGridData)Marshal.PtrToStructure(GetDrillHoleGridData(), typeof(_NET_DrillHoleGridData));
 
                
                 // layers
                 m_drillHolesLayers = ExtractArrayFromIntPtr(drillHoleData.layerItemCount, drillHoleData.layerNames);
 
-                // This array stays all-default and is used only so Marshal.SizeOf can give the
-                // size of one _NET_InternalLayer.
-                _NET_InternalLayer[] internalLayers = new _NET_InternalLayer[drillHoleData.internalLayersItemCount];
                 IntPtr ptrTmp = drillHoleData.internalLayers;
 
                 m_internalLayers = new _NET_InternalLayer[drillHoleData.internalLayersItemCount];
@@ -254,7 +241,7 @@ namespace Talnonex.AccuMarkUtils
                 for (int i = 0; i < drillHoleData.internalLayersItemCount; i++)
                 {
                     m_internalLayers[i] = (_NET_InternalLayer)Marshal.PtrToStructure(ptrTmp, typeof(_NET_InternalLayer));
-                    ptrTmp = (IntPtr)((long)ptrTmp + Marshal.SizeOf(internalLayers[i]));
+                    ptrTmp = (IntPtr)((long)ptrTmp + Marshal.SizeOf(typeof(_NET_InternalLayer)));
                 }
 
 	        }
@@ -299,8 +286,6 @@ namespace Talnonex.AccuMarkUtils
                     dialogResult.objects = result.objects;
 
                     SelectedObject objectRes;
-                    // Used only to size one SelectedObject when stepping through the native array.
-                    SelectedObject[] tempSelObjects = new SelectedObject[dialogResult.count];
                     IntPtr Ptr = dialogResult.objects;
                     dialogResult.selectedObjects = new ArrayList();
                     Console.Out.WriteLine("SD: {0}; SA: {1}", dialogResult.device, dialogResult.storage);
@@ -315,7 +300,7 @@ namespace Talnonex.AccuMarkUtils
 
                         // Incrament array pointer
                         //
-                        Ptr = (IntPtr)((long)Ptr + Marshal.SizeOf(tempSelObjects[i]));
+                        Ptr = (IntPtr)((long)Ptr + Marshal.SizeOf(typeof(SelectedObject)));
                     }
 
                     // Reset here, and in the catch below when the dialog's result can't be read.
@@ -342,12 +327,10 @@ namespace Talnonex.AccuMarkUtils
         /// </summary>
         public static string[] GetSD()
         {
-            IntPtr drives = IntPtr.Zero;
             string[] retValue = null;
             try
             {
-                drives = GetStorageDevices();
-                retValue = ExtractArray(drives);
+                retValue = ExtractArray(GetStorageDevices());
             }
             catch (Exception ex)
             {
@@ -363,12 +346,10 @@ namespace Talnonex.AccuMarkUtils
         /// <param name="device"></param>
         public static string[] GetSA(string device)
         {
-            IntPtr drives = IntPtr.Zero;
             string[] retValue = null;
             try
             {
-                drives = GetStorageAreas(device);
-                retValue = ExtractArray(drives);
+                retValue = ExtractArray(GetStorageAreas(device));
             }
             catch (Exception ex)
             {
@@ -380,112 +361,62 @@ namespace Talnonex.AccuMarkUtils
 
         public static string GetDefaultStorage()
         {
-            IntPtr retInfo = IntPtr.Zero;
-            string retvalue = string.Empty;
-            retInfo = GetDefaultStoragePath();
-
-            retvalue = Marshal.PtrToStringAnsi(retInfo);
-            return retvalue;            
+            IntPtr retInfo = GetDefaultStoragePath();
+            return Marshal.PtrToStringAnsi(retInfo);
         }
 
         public static string GetDefaultStorage(string storage)
         {
-            IntPtr retInfo = IntPtr.Zero;
-            string retvalue = string.Empty;
-
-            retInfo = GetStoragePath(storage);
-
-            retvalue = Marshal.PtrToStringAnsi(retInfo);
-            return retvalue;
+            IntPtr retInfo = GetStoragePath(storage);
+            return Marshal.PtrToStringAnsi(retInfo);
         }
 
         public static string GetDefaultModel(string storage, string model)
         {
-            IntPtr retInfo = IntPtr.Zero;
-            string retvalue = string.Empty;
-
-            retInfo = VerifyAndGetItem(Utils.Conversion.ConvertSQLPath(storage, false), model, string.Empty, Convert.ToInt16(ConversionUtility.DataTypes.LookupDataTypes.PMN_MODEL_DATA_TYPE));
-
-            retvalue = Marshal.PtrToStringAnsi(retInfo);
-            return retvalue;
+            IntPtr retInfo = VerifyAndGetItem(Utils.Conversion.ConvertSQLPath(storage, false), model, string.Empty, (int)LookupDataTypes.PMN_MODEL_DATA_TYPE);
+            return Marshal.PtrToStringAnsi(retInfo);
         }
 
         public static string GetDefaultMarker(string storage, string marker)
         {
-            IntPtr retInfo = IntPtr.Zero;
-            string retvalue = string.Empty;
-
-            retInfo = VerifyAndGetItem(Utils.Conversion.ConvertSQLPath(storage, false), marker, string.Empty, Convert.ToInt16(ConversionUtility.DataTypes.LookupDataTypes.PMN_MARKER_DATA_TYPE));
-
-            retvalue = Marshal.PtrToStringAnsi(retInfo);
-            return retvalue;
+            IntPtr retInfo = VerifyAndGetItem(Utils.Conversion.ConvertSQLPath(storage, false), marker, string.Empty, (int)LookupDataTypes.PMN_MARKER_DATA_TYPE);
+            return Marshal.PtrToStringAnsi(retInfo);
         }
 
         public static string GetDefaultPiece(string storage, string piece)
         {
-            IntPtr retInfo = IntPtr.Zero;
-            string retvalue = string.Empty;
-
-            retInfo = VerifyAndGetItem(Utils.Conversion.ConvertSQLPath(storage, false), piece, string.Empty, Convert.ToInt16(ConversionUtility.DataTypes.LookupDataTypes.PMN_PIECE_DATA_TYPE));
-
-            retvalue = Marshal.PtrToStringAnsi(retInfo);
-            return retvalue;
+            IntPtr retInfo = VerifyAndGetItem(Utils.Conversion.ConvertSQLPath(storage, false), piece, string.Empty, (int)LookupDataTypes.PMN_PIECE_DATA_TYPE);
+            return Marshal.PtrToStringAnsi(retInfo);
         }
 
         public static string GetDefaultNotchTable(string storage, string notchTable)
         {
-            IntPtr retInfo = IntPtr.Zero;
-            string retvalue = string.Empty;
-
-            retInfo = VerifyAndGetItem(Utils.Conversion.ConvertSQLPath(storage, false), notchTable, DEFAULT_NOTCH, Convert.ToInt16(ConversionUtility.DataTypes.LookupDataTypes.PMN_NOTPT_DATA_TYPE));
-
-            retvalue = Marshal.PtrToStringAnsi(retInfo);
-            return retvalue;
+            IntPtr retInfo = VerifyAndGetItem(Utils.Conversion.ConvertSQLPath(storage, false), notchTable, DEFAULT_NOTCH, (int)LookupDataTypes.PMN_NOTPT_DATA_TYPE);
+            return Marshal.PtrToStringAnsi(retInfo);
         }
 
         public static string GetDefaultRuleTable(string storage, string ruleTable)
         {
-            IntPtr retInfo = IntPtr.Zero;
-            string retvalue = string.Empty;
-
-            retInfo = VerifyAndGetItem(Utils.Conversion.ConvertSQLPath(storage, false), ruleTable, DEFAULT_RULE_TABLE, Convert.ToInt16(ConversionUtility.DataTypes.LookupDataTypes.PMN_RULTAB_DATA_TYPE));
-
-            retvalue = Marshal.PtrToStringAnsi(retInfo);
-            
-            return retvalue;
+            IntPtr retInfo = VerifyAndGetItem(Utils.Conversion.ConvertSQLPath(storage, false), ruleTable, DEFAULT_RULE_TABLE, (int)LookupDataTypes.PMN_RULTAB_DATA_TYPE);
+            return Marshal.PtrToStringAnsi(retInfo);
         }
 
         public static string GetDefaultAnnotation(string storage, string annotation)
         {
-            IntPtr retInfo = IntPtr.Zero;
-            string retvalue = string.Empty;
-
-            retInfo = VerifyAndGetItem(Utils.Conversion.ConvertSQLPath(storage, false), annotation, DEFAULT_ANNOTATION, Convert.ToInt16(ConversionUtility.DataTypes.LookupDataTypes.PMN_ANNOT_DATA_TYPE));
-
-            retvalue = Marshal.PtrToStringAnsi(retInfo);
-            return retvalue;
+            IntPtr retInfo = VerifyAndGetItem(Utils.Conversion.ConvertSQLPath(storage, false), annotation, DEFAULT_ANNOTATION, (int)LookupDataTypes.PMN_ANNOT_DATA_TYPE);
+            return Marshal.PtrToStringAnsi(retInfo);
         }
 
         public static string GetDefaultMarkerPlotParam(string storage, string parameter)
         {
-            IntPtr retInfo = IntPtr.Zero;
-            string retvalue = string.Empty;
-
-            retInfo = VerifyAndGetItem(Utils.Conversion.ConvertSQLPath(storage, false), parameter, DEFAULT_MARKER_PLOT_PARAM, Convert.ToInt16(ConversionUtility.DataTypes.LookupDataTypes.PMN_MPLPT_DATA_TYPE));
-
-            retvalue = Marshal.PtrToStringAnsi(retInfo);
-            return retvalue;
+            IntPtr retInfo = VerifyAndGetItem(Utils.Conversion.ConvertSQLPath(storage, false), parameter, DEFAULT_MARKER_PLOT_PARAM, (int)LookupDataTypes.PMN_MPLPT_DATA_TYPE);
+            return Marshal.PtrToStringAnsi(retInfo);
         }
 
         public static string GetDefaultPiecePlotParam(string storage, string parameter)
         {
-            IntPtr retInfo = IntPtr.Zero;
-            string retvalue = string.Empty;
-
-            retInfo = VerifyAndGetItem(Utils.Conversion.ConvertSQLPath(storage, false), parameter, DEFAULT_PIECE_PLOT_PARAM, Convert.ToInt16(ConversionUtility.DataTypes.LookupDataTypes.PMN_PPLPT_DATA_TYPE));
-
-            retvalue = Marshal.PtrToStringAnsi(retInfo);
-            return retvalue;
+            IntPtr retInfo = VerifyAndGetItem(Utils.Conversion.ConvertSQLPath(storage, false), parameter, DEFAULT_PIECE_PLOT_PARAM, (int)LookupDataTypes.PMN_PPLPT_DATA_TYPE);
+            return Marshal.PtrToStringAnsi(retInfo);
         }
 
         
@@ -497,12 +428,12 @@ namespace Talnonex.AccuMarkUtils
         /// </summary>
         private static string[] ExtractArray(IntPtr p)
         {
-            if (p == (IntPtr)0)
+            if (p == IntPtr.Zero)
             {
                 return new string[0];
             }
-            NET_SA device;
-            IntPtr unmanagedArray = IntPtr.Zero;
+            NET_SA header;
+            IntPtr unmanagedString = IntPtr.Zero;
 
             string[] stringArray = null;
             
@@ -511,23 +442,23 @@ namespace Talnonex.AccuMarkUtils
             {
                 // read the first structure
                 //
-                device = (NET_SA)Marshal.PtrToStructure(p, typeof(NET_SA));
+                header = (NET_SA)Marshal.PtrToStructure(p, typeof(NET_SA));
 
-                stringArray = new string[device.length];
+                stringArray = new string[header.length];
                 // read the array of string buffers pointers 
                 //
-                p = device.stringArray;
+                p = header.stringArray;
 
-                for (int i = 0; i < device.length; i++)
+                for (int i = 0; i < header.length; i++)
                 {
                     // read the first string buffer pointer 
                     //
-                    unmanagedArray = Marshal.ReadIntPtr(p);
+                    unmanagedString = Marshal.ReadIntPtr(p);
 
 
                     // convert the unmanaged memory to managed - as ANSI string 
                     //
-                    stringArray[i] = Marshal.PtrToStringAnsi(unmanagedArray);
+                    stringArray[i] = Marshal.PtrToStringAnsi(unmanagedString);
 
 
                     // incrament the pointer
@@ -552,7 +483,7 @@ namespace Talnonex.AccuMarkUtils
         /// </summary>
         private static string[] ExtractArrayFromIntPtr(int itemCount, IntPtr pStringArray)
         {
-            IntPtr unmanagedArray = IntPtr.Zero;
+            IntPtr unmanagedString = IntPtr.Zero;
             IntPtr ptr;
             string[] stringArray = null;
 
@@ -568,12 +499,12 @@ namespace Talnonex.AccuMarkUtils
                 {
                     // read the first string buffer pointer 
                     //
-                    unmanagedArray = Marshal.ReadIntPtr(ptr);
+                    unmanagedString = Marshal.ReadIntPtr(ptr);
 
 
                     // convert the unmanaged memory to managed - as ANSI string 
                     //
-                    stringArray[i] = Marshal.PtrToStringAnsi(unmanagedArray);
+                    stringArray[i] = Marshal.PtrToStringAnsi(unmanagedString);
 
 
                     // incrament the pointer
