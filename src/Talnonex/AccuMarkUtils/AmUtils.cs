@@ -273,20 +273,17 @@ namespace Talnonex.AccuMarkUtils
         /// </summary>
         public static int GetLastFileTypeIndex(string fileType, string filter)
         {
-            string seps = "|";
-            char[] sp = seps.ToCharArray();
-            string[] result = null;
-            result = filter.Split(sp);
-            string filterWithoutPattern;
+            string[] result = filter.Split('|');
+            string descriptionAndPattern;
             // Assumes an even number of parts. A filter with a trailing "|" or an odd part count
             // throws at result[i + 1].
             for (int i = 0; i < result.Length; i += 2)
             {
                 // The description and the pattern are searched together, so fileType may match
                 // either part.
-                filterWithoutPattern = result[i] + "|" + result[i + 1];
-                filterWithoutPattern = filterWithoutPattern.ToLower();
-                if (filterWithoutPattern.Contains(fileType.ToLower()))
+                descriptionAndPattern = result[i] + "|" + result[i + 1];
+                descriptionAndPattern = descriptionAndPattern.ToLower();
+                if (descriptionAndPattern.Contains(fileType.ToLower()))
                 {
                     return i / 2 + 1;//the index is begin from 1
                 }
