@@ -28,13 +28,13 @@ namespace Talnonex.AccuMarkUtils
                 errorProvider.SetError(validatedTextBox, String.Empty);
                 return true;
             }
-            string storageDevice;
+            string verifiedItem;
             if (convertDirection == ConvertDirection.Import)
-                storageDevice = DataInterface.GetDefaultRuleTable(DCURegistryItems.DCUImportStorage, validatedTextBox.Text);
+                verifiedItem = DataInterface.GetDefaultRuleTable(DCURegistryItems.DCUImportStorage, validatedTextBox.Text);
             else
-                storageDevice = DataInterface.GetDefaultRuleTable(DCURegistryItems.DCUExportStorage, validatedTextBox.Text);
+                verifiedItem = DataInterface.GetDefaultRuleTable(DCURegistryItems.DCUExportStorage, validatedTextBox.Text);
 
-            if (storageDevice == validatedTextBox.Text)
+            if (verifiedItem == validatedTextBox.Text)
             {
                 errorProvider.SetError(validatedTextBox, String.Empty);
                 return true;
@@ -61,13 +61,13 @@ namespace Talnonex.AccuMarkUtils
                 errorProvider.SetError(validatedTextBox, String.Empty);
                 return true;
             }
-            string storageDevice;
+            string verifiedItem;
             if (convertDirection == ConvertDirection.Import)
-                storageDevice = DataInterface.GetDefaultAnnotation(DCURegistryItems.DCUImportStorage, validatedTextBox.Text);
+                verifiedItem = DataInterface.GetDefaultAnnotation(DCURegistryItems.DCUImportStorage, validatedTextBox.Text);
             else
-                storageDevice = DataInterface.GetDefaultAnnotation(DCURegistryItems.DCUExportStorage, validatedTextBox.Text);
+                verifiedItem = DataInterface.GetDefaultAnnotation(DCURegistryItems.DCUExportStorage, validatedTextBox.Text);
 
-            if ((storageDevice == validatedTextBox.Text) || (validatedTextBox.Text == DefaultValue))
+            if ((verifiedItem == validatedTextBox.Text) || (validatedTextBox.Text == DefaultValue))
             {
                 errorProvider.SetError(validatedTextBox, String.Empty);
                 return true;
@@ -88,19 +88,19 @@ namespace Talnonex.AccuMarkUtils
         /// </summary>
         public static bool ValidatePlotParameterInput(TextBox validatedTextBox, ErrorProvider errorProvider, CancelEventArgs e, bool mustBeOKValue, ConvertDirection convertDirection, PlotParameter plotParameter)
         {
-            string storageDevice;
+            string verifiedItem;
             if (convertDirection == ConvertDirection.Import)
                 if (plotParameter == PlotParameter.Piece)
-                    storageDevice = DataInterface.GetDefaultPiecePlotParam(DCURegistryItems.DCUImportStorage, validatedTextBox.Text);
+                    verifiedItem = DataInterface.GetDefaultPiecePlotParam(DCURegistryItems.DCUImportStorage, validatedTextBox.Text);
                 else
-                    storageDevice = DataInterface.GetDefaultMarkerPlotParam(DCURegistryItems.DCUImportStorage, validatedTextBox.Text);
+                    verifiedItem = DataInterface.GetDefaultMarkerPlotParam(DCURegistryItems.DCUImportStorage, validatedTextBox.Text);
             else
                 if (plotParameter == PlotParameter.Piece)
-                    storageDevice = DataInterface.GetDefaultPiecePlotParam(DCURegistryItems.DCUExportStorage, validatedTextBox.Text);
+                    verifiedItem = DataInterface.GetDefaultPiecePlotParam(DCURegistryItems.DCUExportStorage, validatedTextBox.Text);
                 else
-                    storageDevice = DataInterface.GetDefaultMarkerPlotParam(DCURegistryItems.DCUExportStorage, validatedTextBox.Text);
+                    verifiedItem = DataInterface.GetDefaultMarkerPlotParam(DCURegistryItems.DCUExportStorage, validatedTextBox.Text);
 
-            if (storageDevice == validatedTextBox.Text)
+            if (verifiedItem == validatedTextBox.Text)
             {
                 errorProvider.SetError(validatedTextBox, String.Empty);
                 return true;
