@@ -57,23 +57,23 @@ namespace Talnonex.Combo
             Bitmap source = new Bitmap(rect.Width, e.Bounds.Height, e.Graphics);
             Graphics graphics = Graphics.FromImage(source);
 
-            int index;
+            int level;
             try 
 	        {	        
                 StorageAreaInfo curInfo = (StorageAreaInfo)availableDrives[e.Index];
-                index = curInfo.Level;
+                level = curInfo.Level;
 	        }
 	        catch (Exception)
 	        {
 		
 		        // Falls back to no indent when the index is out of range, including -1 for an
 		        // empty edit area.
-		        index = 0;
+		        level = 0;
 	        }
 
             // Indent is 20 pixels per level, e.g. Level 2 puts the icon at x = 46 and the text at
             // x = 68.
-            int spaceLeft = index * 20;
+            int spaceLeft = level * 20;
             if ((e.State & DrawItemState.ComboBoxEdit) != 0)
             {
                 // The edit portion of the closed drop-down is drawn without indent.
@@ -90,7 +90,7 @@ namespace Talnonex.Combo
                 StorageAreaInfo curInfo = (StorageAreaInfo)availableDrives[e.Index];
 
                 string comboItem = curInfo.ComboItem; 
-                string imageName = ((StorageAreaInfo)availableDrives[e.Index]).Icon;
+                string imageName = curInfo.Icon;
 
                 // erase background
                 using (SolidBrush backBrush = new SolidBrush(e.BackColor))
