@@ -159,13 +159,13 @@ namespace Talnonex.Tree
 
                         // Check to see if the items are selected storage areas.
                         areaItem = 0;
-                        foreach (string areaItem1 in areaCollection)
+                        foreach (string areaName in areaCollection)
                         {
-                            if (selectDisk && diskSelectIndex == diskItem && areaItem1 == StorageArea)
+                            if (selectDisk && diskSelectIndex == diskItem && areaName == StorageArea)
                             {
                                 areaSelectIndex = areaItem;
                             }
-                            tnArea = new TreeNode(areaItem1);
+                            tnArea = new TreeNode(areaName);
                             tnArea.ImageIndex = 1;
                             tnDisk.Nodes.Add(tnArea);
                             areaItem++;
@@ -202,13 +202,13 @@ namespace Talnonex.Tree
                         Nodes.Add(tnDisk);
                         areaCollection = StorageAreas.GetSQLAreasForDevice(tnDisk.Text);
                         areaItem = 0;
-                        foreach (string areaItem2 in areaCollection)
+                        foreach (string areaName in areaCollection)
                         {
-                            if (selectDisk && diskSelectIndex == diskItem && areaItem2 == StorageArea)
+                            if (selectDisk && diskSelectIndex == diskItem && areaName == StorageArea)
                             {
                                 areaSelectIndex = areaItem;
                             }
-                            tnArea = new TreeNode(areaItem2);
+                            tnArea = new TreeNode(areaName);
                             tnArea.ImageIndex = 1;
                             tnDisk.Nodes.Add(tnArea);
                             areaItem++;
