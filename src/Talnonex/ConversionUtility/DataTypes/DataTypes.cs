@@ -206,7 +206,7 @@ namespace Talnonex.ConversionUtility.DataTypes
         private bool visibleField;
         private DataRow rowField;
         private int orderField;
-        private int itemTypefield;
+        private int itemTypeField;
         private bool showPlusField;
         static private bool showMessagesUp;
         private int levelField;
@@ -225,8 +225,8 @@ namespace Talnonex.ConversionUtility.DataTypes
 
         public int ItemType
         {
-            get { return itemTypefield; }
-            set { itemTypefield = value; }
+            get { return itemTypeField; }
+            set { itemTypeField = value; }
         }
 
         public DataNode Parent
@@ -325,7 +325,7 @@ namespace Talnonex.ConversionUtility.DataTypes
             dr["node"] = this;
             orderField = order;
             dr["nodeOrder"] = orderField;
-            itemTypefield = Convert.ToInt16(dr["itemType"]);
+            itemTypeField = Convert.ToInt16(dr["itemType"]);
 
             foreach (DataNode node in Children)
             {
