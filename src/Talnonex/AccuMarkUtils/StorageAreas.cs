@@ -151,8 +151,7 @@ namespace Talnonex.AccuMarkUtils
 
             MatchCollection matches;
 
-            RegistryKey baseKey = Registry.CurrentUser;
-            baseKey = baseKey.OpenSubKey(PathToConfigReg);
+            RegistryKey baseKey = Registry.CurrentUser.OpenSubKey(PathToConfigReg);
             
             if (baseKey != null)
             { 
@@ -185,15 +184,14 @@ namespace Talnonex.AccuMarkUtils
             if (string.IsNullOrEmpty(deviceServer))
                 return storageAreasSA;
 
-            RegistryKey baseKey = Registry.CurrentUser;
-            baseKey = baseKey.OpenSubKey(PathToConfigReg + "\\" + deviceServer);
+            RegistryKey baseKey = Registry.CurrentUser.OpenSubKey(PathToConfigReg + "\\" + deviceServer);
 
             if (baseKey != null)
             {
                 //get all the sub-Keys
-                string[] deviceKeys = baseKey.GetSubKeyNames();
+                string[] areaKeys = baseKey.GetSubKeyNames();
 
-                foreach (string str in deviceKeys)
+                foreach (string str in areaKeys)
                 {
                     //since it's just a String Collection get all SA names and add them to the Collection
                     //the Appropriate Dialogs will add the layers to the String if needed
@@ -210,7 +208,7 @@ namespace Talnonex.AccuMarkUtils
         /// </summary>
         public static StringCollection GetAreasForDevice(string device)
         {
-            StringCollection storageAreas = new System.Collections.Specialized.StringCollection();
+            StringCollection storageAreas;
 
              if (Talnonex.Utils.OtherUtils.IsNumeric(device.Substring(0, 1)))
             {
@@ -271,8 +269,7 @@ namespace Talnonex.AccuMarkUtils
         /// <returns></returns>
         public static ConversionUtility.DataTypes.StorageArea SplitStorageArea(string sa)
         {
-            ConversionUtility.DataTypes.StorageArea storageArea;
-            storageArea = new ConversionUtility.DataTypes.StorageArea();
+            ConversionUtility.DataTypes.StorageArea storageArea = new ConversionUtility.DataTypes.StorageArea();
 
             // Splits at the first colon only. "0:pro_data" gives SD "0:" and SA "pro_data";
             // "pro_data" gives an empty SD. The colon stays on SD so that merging restores the
@@ -336,8 +333,8 @@ namespace Talnonex.AccuMarkUtils
         /// <returns></returns>
         public static string GetWorkingStorageArea(string area)
         {
-            ConversionUtility.DataTypes.StorageArea ss = SplitStorageArea(area);
-            return GetWorkingStorageArea(ss.SD, ss.SA);
+            ConversionUtility.DataTypes.StorageArea storageArea = SplitStorageArea(area);
+            return GetWorkingStorageArea(storageArea.SD, storageArea.SA);
         }
     }
 }
