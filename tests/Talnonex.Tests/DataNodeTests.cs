@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using Talnonex.AccuMarkUtils;
 using Talnonex.ConversionUtility.DataTypes;
 using Xunit;
 
@@ -8,7 +9,7 @@ namespace Talnonex.Tests
 {
     public class DataNodeTests
     {
-        const int MODEL = 4, PIECE = 6, EMPTY = (int)Constants.DATA_EMPTY;
+        const int MODEL = (int)ItemTypes.MODEL, PIECE = (int)ItemTypes.PIECE, EMPTY = (int)Constants.DATA_EMPTY;
         readonly DataTable table = new DataTable();
 
         /// <summary>
